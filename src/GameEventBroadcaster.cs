@@ -182,9 +182,9 @@ public class GameEventBroadcaster : SingletonDontDestroy<GameEventBroadcaster>
 			return;
 		}
 		Debug.Log("GameEventBroadcaster--> Broadcast OnScore : " + score);
-		// A listener that removes itself while this loop runs makes ForEach throw, because the
-		// list changes during enumeration.
-		_scoreListener.ForEach(l =>
+		// Walks a copy, so a listener may remove itself while the score is broadcast (a mission
+		// that unlocks its ball), and every listener present when the basket scored hears of it.
+		new List<Action<int, bool>>(_scoreListener).ForEach(l =>
 		{
 			l.Invoke(score, isPerfect);
 		});

@@ -39,6 +39,21 @@ namespace Tests
             return Log.ToString().Substring(from);
         }
 
+        /// <summary>
+        /// Sends the ball through the newest hoop's basket, as a tap would: down (up under reverse
+        /// gravity), fast enough for a perfect or slowly for a plain basket.
+        /// </summary>
+        public Session Basket(bool perfect, bool up = false)
+        {
+            Player.Wait(0.6f);
+            HoopController hoop = UnityEngine.Object.FindObjectsOfType<HoopController>().Last();
+            BallController ball = BallController.Instance;
+            ball.transform.position = hoop.scoreChecker.transform.position + new Vector3(0, up ? -0.7f : 0.7f);
+            ball.rigid2D.velocity = new Vector2(0, (perfect ? 8 : 1) * (up ? 1 : -1));
+            Player.Wait(0.3f);
+            return this;
+        }
+
         public string[] Popups => UnityEngine.Object.FindObjectsOfType<PopupBase>().Select(p => p.GetType().Name).ToArray();
 
         public UserInfo Profile => GameManager.Instance.userInfo;
