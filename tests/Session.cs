@@ -54,6 +54,13 @@ namespace Tests
             return this;
         }
 
+        /// <summary>From the menu, or leaving a round, plays stage n.</summary>
+        public Session Stage(int n)
+        {
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameScene") Run("click Exit", "click OK", "wait 0.5");
+            return Run("click Stage", "click " + n, "click Play", "wait 3");
+        }
+
         public string[] Popups => UnityEngine.Object.FindObjectsOfType<PopupBase>().Select(p => p.GetType().Name).ToArray();
 
         public UserInfo Profile => GameManager.Instance.userInfo;
@@ -64,6 +71,10 @@ namespace Tests
             return File.ReadAllText(prefs);
         }
 
-        public void Dispose() => File.Delete(prefs);
+        public void Dispose()
+        {
+            File.Delete(prefs);
+            Assert.DoesNotMatch("(?m)^Exception: (?!UnityEngine.MissingReferenceException)", Log.ToString());
+        }
     }
 }

@@ -40,8 +40,10 @@ namespace UnityEngine
 
         internal bool IsPrefab => transform.root.gameObject.isPrefab;
 
+        /// <summary>On a destroyed object it throws, as Unity's does.</summary>
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (activeSelfValue == value) return;
             activeSelfValue = value;
             EngineHost.Refresh(this);
@@ -90,5 +92,10 @@ namespace UnityEngine
             found.AddRange(go.components.OfType<T>());
             foreach (var child in go.transform.children) Collect(child.gameObject, found, includeInactive);
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 }
