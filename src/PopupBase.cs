@@ -43,8 +43,8 @@ public class PopupBase : MonoBehaviour
     }
 
     /// <summary>
-    /// The popup goes back to the manager before the callback runs; one already hidden only runs
-    /// the callback.
+    /// The popup goes back to the manager before the callback runs; one already hidden goes back at
+    /// once.
     /// </summary>
     protected virtual void DoHide(Action callback, PopupManager.animationDelegate customAnimations = null)
     {

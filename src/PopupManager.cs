@@ -22,7 +22,8 @@ public class PopupManager : SingletonDontDestroy<PopupManager>
     public PopupDimBackground dimBackground;
 
     /// <summary>
-    /// Every popup made, open or hidden, in the order they were last shown.
+    /// The popups open, in the order they were shown, and the hidden ones kept for their next show
+    /// (reserved popups and loading overlays).
     /// </summary>
     private List<PopupBase> _popups = new List<PopupBase>();
 
@@ -57,7 +58,8 @@ public class PopupManager : SingletonDontDestroy<PopupManager>
     }
 
     /// <summary>
-    /// Reuses a hidden popup of that kind, or makes one from its prefab, and puts it on top.
+    /// Reuses a hidden popup of that kind kept for its next show, or makes one from its prefab, and
+    /// puts it on top.
     /// </summary>
     private T Make<T>() where T : PopupBase
     {
@@ -228,11 +230,14 @@ public class PopupManager : SingletonDontDestroy<PopupManager>
     }
 
     /// <summary>
-    /// Takes back a popup that has gone.
+    /// Takes back a popup that has gone: it is destroyed, so each show starts from its prefab
+    /// again, with its buttons as the prefab has them.
     /// </summary>
     public void Hide(GameObject popup)
     {
+        _popups.Remove(popup.GetComponent<PopupBase>());
         popup.SetActive(false);
+        Destroy(popup);
         AdjustDimPanel();
     }
 

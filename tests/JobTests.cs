@@ -10,7 +10,7 @@ namespace Tests
     /// </summary>
     public class JobTests
     {
-        const string AllStages = "{\"strings\":{\"user_save_key\":\"{\\\"currentBallItemName\\\":\\\"Ball_Default\\\",\\\"currentHoopItemName\\\":\\\"Hoop_Blue\\\",\\\"highestStage\\\":13,\\\"stars\\\":15,\\\"unlockedBalls\\\":[\\\"Ball_Default\\\"],\\\"unlockedHoops\\\":[\\\"Hoop_Blue\\\"]}\"}}";
+        static readonly string AllStages = Session.SavedProfile(13, 15);
 
         static string Scene => SceneManager.GetActiveScene().name;
 
@@ -195,6 +195,157 @@ namespace Tests
             s.Run("tap", "wait 1.5");
             Assert.False(RopeController.Instance.rope.activeSelf);
             Assert.Equal(new[] { "PopupEndGame" }, s.Popups);
+        }
+    
+        [Fact]
+        public void PauseFreezesTheRoundAndExitAsks()
+        {
+            using var s = new Session();
+            s.Run("click Classic", "wait 3", "pause", "resume");
+            Assert.Equal(new[] { "PopupPause" }, s.Popups);
+            Assert.Equal(0, Time.timeScale);
+            Vector3 at = BallController.Instance.transform.position;
+            float fill = TimeController.Instance.timeImage.fillAmount;
+            s.Run("tap", "wait 1");
+            Assert.Equal(at, BallController.Instance.transform.position);
+            Assert.Equal(fill, TimeController.Instance.timeImage.fillAmount);
+            s.Run("click Resume", "wait 0.5");
+            Assert.Empty(s.Popups);
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(TimeController.Instance.timeImage.fillAmount < fill);
+
+            s.Run("click Pause", "click Home", "wait 0.5");
+            Assert.Equal("MainMenuScene", Scene);
+            Assert.Equal(1, Time.timeScale);
+
+            s.Run("click Classic", "wait 3", "click Exit", "wait 0.3");
+            Assert.Contains("text Message: Do you want to exit ?", s.Show());
+            s.Run("click Cancel", "wait 0.5");
+            Assert.Empty(s.Popups);
+            Assert.Equal("GameScene", Scene);
+            s.Run("click Exit", "click OK", "wait 0.5");
+            Assert.Equal("MainMenuScene", Scene);
+        }
+
+        [Fact]
+        public void BackClicksTheNewestBackButtonOrAsksToQuit()
+        {
+            using var s = new Session();
+            s.Run("click Stage", "back", "wait 0.1");
+            Assert.Equal("MainMenuScene", Scene);
+            s.Run("back", "wait 0.3");
+            Assert.Contains("text Message: Quit Application ?", s.Show());
+            s.Run("back", "wait 0.5");
+            Assert.Empty(s.Popups);
+            s.Run("back", "click OK", "wait 0.5");
+            Assert.True(s.Player.IsQuit);
+        }
+
+        [Fact]
+        public void InventoryPicksBallsAndBuysHoops()
+        {
+            using var s = new Session(Session.SavedProfile(1, 15, "Ball_Chain10"));
+            s.Run("click Balls", "wait 0.1");
+            Assert.Equal("InventoryScene", Scene);
+            Assert.Equal(3 / 17f, Object.FindObjectOfType<UIInventoryView>().progresbar.fillAmount, 3);
+            Assert.Equal(1400 - 150, Object.FindObjectOfType<BallScrollView>().GetComponent<RectTransform>().sizeDelta.y);
+            Assert.Contains("text Count: " + BasketUtil.GetScoreText(15), s.Show());
+            var slots = Object.FindObjectsOfType<BallScrollView_Item_Item>();
+            Assert.Equal(14, slots.Length);
+            Assert.Equal(5, Object.FindObjectsOfType<BallScrollView_Item>().Length);
+            Assert.True(slots[0].pickedMark.activeSelf);
+            Assert.Equal(0.5f, slots[2].ball.ballImage.color.r);
+
+            s.Run("click Ball_Chain10");
+            Assert.True(slots[1].pickedMark.activeSelf && !slots[0].pickedMark.activeSelf);
+            Assert.Equal("Ball_Chain10", s.Profile.currentBallItemName);
+            s.Run("click Ball_Chain20", "wait 0.3");
+            string info = s.Show();
+            Assert.Contains("text Mission: Chain 20 perfects", info);
+            Assert.Contains("text Progress: 0/20", info);
+            s.Run("click OK", "wait 0.5", "click HoopsTab");
+            Assert.False(Object.FindObjectOfType<BallScrollView>().view.activeSelf);
+            Assert.True(Object.FindObjectOfType<HoopScrollView>().view.activeSelf);
+
+            s.Run("click Hoop_Red", "wait 0.3");
+            Assert.Contains("text Message: Unlock with <color=orange>10</color> Stars", s.Show());
+            s.Run("click OK", "wait 0.5");
+            Assert.Equal(5, s.Profile.stars);
+            Assert.Contains("Hoop_Red", s.Profile.unlockedHoops);
+            Assert.Contains("text Count: " + BasketUtil.GetScoreText(5), s.Show());
+            s.Run("click Hoop_Gold", "wait 0.3");
+            Assert.Contains("text Message: You do not have enought stars", s.Show());
+            s.Run("click OK", "wait 0.5", "click Hoop_Red");
+            Assert.Equal("Hoop_Red", s.Profile.currentHoopItemName);
+
+            s.Run("click WatchVideo", "wait 5.5");
+            Assert.Equal(15, s.Profile.stars);
+            s.Run("click BallsTab", "click Ball_Chain20", "wait 0.3", "click Try", "wait 0.5");
+            Assert.Equal("GameScene", Scene);
+            Assert.Equal("Ball_Chain10", BallController.Instance.view.ballItem.name);
+        }
+
+        [Fact]
+        public void AMissionUnlocksItsBallWithNoticeAndRewardPopup()
+        {
+            using var s = new Session("{\"ints\":{\"number_of_played_game_key\":99}}");
+            s.Run("click Classic", "wait 3", "wait 11");
+            Assert.Contains("Ball_100Games", s.Profile.unlockedBalls);
+            var notice = Object.FindObjectOfType<SkinUnlockNotificationView>();
+            Assert.Equal("Ball_100Games", notice.ball.ballImage.sprite.name);
+            s.Run("wait 2.6");
+            Assert.False(notice.gameObject.activeSelf);
+            s.Run("click Skip", "wait 2.5");
+            Assert.Equal(new[] { "PopupGameEndClassic", "PopupReward" }, s.Popups.OrderBy(p => p));
+            Assert.Contains("text Mission: Play 100 games", s.Show());
+            Assert.Contains("play Reward", s.Log.ToString());
+            s.Run("click Get", "wait 0.5");
+            Assert.Equal(new[] { "PopupGameEndClassic" }, s.Popups);
+        }
+
+        [Fact]
+        public void AdsGoOnAtOnceWithoutNetworkAndFailedVideosSaySo()
+        {
+            using var s = new Session(network: false);
+            Assert.Contains("banner: hidden", s.Show());
+            s.Run("click Classic", "wait 0.6");
+            Assert.Equal("GameScene", Scene);
+            s.Run("network on", "wait 11");
+            s.Run("click OK", "wait 0.5");
+            Assert.Contains("text Message: Watch video failed", s.Show());
+            s.Run("click OK", "wait 0.5");
+            Assert.Equal(new[] { "PopupGameEndClassic" }, s.Popups);
+            s.Run("click Video", "wait 1", "back", "wait 0.5");
+            Assert.Contains("text Message: Watch video failed", s.Show());
+            Assert.Equal(0, s.Profile.stars);
+            s.Run("click OK", "click Home", "wait 3");
+            Assert.Equal("MainMenuScene", Scene);
+        }
+
+        [Fact]
+        public void PopupToolsShowHideReserveAndChangeOverlays()
+        {
+            using var s = new Session();
+            s.Run("scene PopupTestScene", "click Loading", "wait 0.5");
+            PopupLoading[] loading = Object.FindObjectsOfType<PopupLoading>();
+            Assert.Equal(4, loading.Length);
+            Assert.Equal(0, loading[0].GetComponent<CanvasGroup>().alpha);
+            Assert.False(loading[2].animations.activeSelf);
+            Assert.False(loading[3].loadingText.gameObject.activeSelf);
+            s.Run("wait 1");
+            Assert.Equal(1, loading[0].GetComponent<CanvasGroup>().alpha);
+            s.Run("wait 2");
+            Assert.Equal(3, Object.FindObjectsOfType<PopupLoading>().Length);
+
+            s.Run("click TweakableLoading", "wait 2.1");
+            Assert.Contains("text Text: I already changed it", s.Show());
+            s.Run("click HideHighest");
+            Assert.Equal(3, Object.FindObjectsOfType<PopupLoading>().Length);
+            s.Run("click Reserve", "click Message", "wait 0.3");
+            Assert.Contains("text Message: This is the message popup", s.Show());
+            Assert.Single(Object.FindObjectsOfType<PopupMessage>());
+            s.Run("click YesNo", "wait 0.3");
+            Assert.Contains("text Message: This is the Yes No popup", s.Show());
         }
     }
 }

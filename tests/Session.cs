@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -18,11 +19,22 @@ namespace Tests
         public readonly GamePlayer Player;
         readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 
-        public Session(string savedPrefs = null)
+        public Session(string savedPrefs = null, bool network = true)
         {
             if (savedPrefs != null) File.WriteAllText(prefs, savedPrefs);
             Player = new GamePlayer(Log, prefs, 1);
+            if (!network) Player.Run("network off");
             Player.Boot();
+        }
+
+        /// <summary>Player prefs holding a saved profile.</summary>
+        public static string SavedProfile(int highestStage, int stars, params string[] balls)
+        {
+            var user = new UserInfo { currentBallItemName = "Ball_Default", currentHoopItemName = "Hoop_Blue", highestStage = highestStage, stars = stars };
+            user.unlockedBalls.Add("Ball_Default");
+            user.unlockedBalls.AddRange(balls);
+            user.unlockedHoops.Add("Hoop_Blue");
+            return JsonSerializer.Serialize(new { strings = new { user_save_key = JsonUtility.ToJson(user) } });
         }
 
         public Session Run(params string[] commands)
