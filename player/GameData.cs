@@ -56,7 +56,7 @@ namespace Player
             Stage("Score 2 baskets, gravity up, to the left", Hard, i => { i.goalScoredBalls = 2; i.timeType = TimeType.INFINITY; i.controllerType = BallControllType.REVERSE_GRAVITY_LEFT; });
             Stage("Score 3 baskets in 30 s, mind the spines", Hard, i => { i.goalScoredBalls = 3; i.limitedTime = 30; i.isHaveSpine = true; i.continueTimes = 1; });
             Stage("Score 10 points, 8 s each, crazy hoops", Hard, i => { i.goalScores = 10; i.timeType = TimeType.PER_BASKET; i.limitedTime = 8; i.hoopType = HoopType.CRAZY; i.controllerType = BallControllType.GRAVITY_LEFT; });
-            Stage("Score 3 perfects in 40 s, moving hoops and spines", Hard, i => { i.goalPerfect = 3; i.limitedTime = 40; i.hoopType = HoopType.MOVING; i.isHaveSpine = true; });
+            Stage("Score 2 perfects in 40 s, mind the spines", Hard, i => { i.goalPerfect = 2; i.limitedTime = 40; i.isHaveSpine = true; });
         }
 
         void Ball(string name, System.Type mission)

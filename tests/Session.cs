@@ -66,11 +66,13 @@ namespace Tests
             return this;
         }
 
-        /// <summary>From the menu, or leaving a round, plays stage n.</summary>
+        /// <summary>From the menu, leaving a round or after its end popup, plays stage n.</summary>
         public Session Stage(int n)
         {
-            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameScene") Run("click Exit", "click OK", "wait 0.5");
-            return Run("click Stage", "click " + n, "click Play", "wait 3");
+            if (UnityEngine.Object.FindObjectOfType<PopupEndGame>() != null) Run("wait 1", "click Next", "wait 2.5", "click Cancel", "wait 0.3");
+            else if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameScene") Run("click Exit", "click OK", "wait 0.5", "click Stage");
+            else Run("click Stage");
+            return Run("click " + n, "click Play", "wait 3");
         }
 
         public string[] Popups => UnityEngine.Object.FindObjectsOfType<PopupBase>().Select(p => p.GetType().Name).ToArray();
