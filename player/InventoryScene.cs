@@ -47,9 +47,7 @@ namespace Player
                 BallScrollView_Item_Item slot = Make.Ui<BallScrollView_Item_Item>("BallSlot", row.transform);
                 slot.ball = Make.UIBall("Ball", slot.transform);
                 slot.pickedMark = Make.Image("Picked", slot.transform, "PickedMark").gameObject;
-                Button button = slot.gameObject.AddComponent<Button>();
-                button.onClick.AddPersistentListener(slot, nameof(BallScrollView_Item_Item.OnTouchItem));
-                slot.gameObject.AddComponent<ButtonSound>().type = SoundType.BOUNCE;
+                Make.Clickable(slot.gameObject, slot, nameof(BallScrollView_Item_Item.OnTouchItem));
                 row.items.Add(slot);
             }
             return row.gameObject;
@@ -63,9 +61,7 @@ namespace Player
             slot.priceText = Make.Tmp("Price", Make.Image("PriceBadge", slot.transform, "Star").transform);
             slot.hoop = Make.UIHoop("Hoop", slot.transform);
             slot.pickedMark = Make.Image("Picked", slot.transform, "PickedMark").gameObject;
-            Button button = slot.gameObject.AddComponent<Button>();
-            button.onClick.AddPersistentListener(slot, nameof(HoopScrollView_Item.OnTouchItem));
-            slot.gameObject.AddComponent<ButtonSound>().type = SoundType.BOUNCE;
+            Make.Clickable(slot.gameObject, slot, nameof(HoopScrollView_Item.OnTouchItem));
             return slot.gameObject;
         }
     }

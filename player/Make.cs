@@ -66,10 +66,19 @@ namespace Player
         /// </summary>
         public static Button Button(string name, Transform parent, Object target, string method, bool isBack = false)
         {
-            Button button = Ui<Button>(name, parent);
-            button.onClick.AddPersistentListener(target, method);
-            button.gameObject.AddComponent<ButtonSound>().type = SoundType.BOUNCE;
+            Button button = Clickable(Obj(name, parent, true), target, method);
             if (isBack) button.gameObject.AddComponent<BackButton>();
+            return button;
+        }
+
+        /// <summary>
+        /// Makes an object a button calling target.method on click, with its click sound.
+        /// </summary>
+        public static Button Clickable(GameObject go, Object target, string method)
+        {
+            Button button = go.AddComponent<Button>();
+            button.onClick.AddPersistentListener(target, method);
+            go.AddComponent<ButtonSound>().type = SoundType.BOUNCE;
             return button;
         }
 

@@ -39,9 +39,7 @@ namespace Player
                 slot.stageText = Make.Tmp("Number", slot.transform);
                 slot.disableColor = new Color(0.5f, 0.5f, 0.5f);
                 slot.rewardObj = Make.Image("Reward", slot.transform, "RewardMark").gameObject;
-                Button button = slot.gameObject.AddComponent<Button>();
-                button.onClick.AddPersistentListener(slot, nameof(StageScrollView_Item_Item.OnTouchItem));
-                slot.gameObject.AddComponent<ButtonSound>().type = SoundType.BOUNCE;
+                Make.Clickable(slot.gameObject, slot, nameof(StageScrollView_Item_Item.OnTouchItem));
                 page.items.Add(slot);
             }
             return page.gameObject;

@@ -22,7 +22,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
         public Transform transform => gameObject.transform;
         public Vector2 relativeVelocity { get; internal set; }
     }
@@ -143,8 +142,8 @@ namespace UnityEngine
                         nowContacts.Add(pair);
                         if (!contacts.Contains(pair))
                         {
-                            Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, collider = b, relativeVelocity = relative });
-                            Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject, collider = a, relativeVelocity = relative * -1 });
+                            Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject, relativeVelocity = relative });
+                            Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject, relativeVelocity = relative * -1 });
                         }
                     }
                 }

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform and RectTransform: local values, a parent whose position and
 // scale the world position follows (no rotation), and a UI rectangle of a set size.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
@@ -15,12 +14,6 @@ namespace UnityEngine
         public Transform parent { get; private set; }
 
         public Transform root => parent == null ? this : parent.root;
-
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
@@ -51,8 +44,6 @@ namespace UnityEngine
             parent.children.Remove(this);
             parent.children.Add(this);
         }
-
-        public int GetSiblingIndex() => parent == null ? 0 : parent.children.IndexOf(this);
 
         internal virtual void CopyLocal(Transform source)
         {
