@@ -134,6 +134,11 @@ namespace Player
 
         void Click(string name)
         {
+            if (EngineHost.Interruption != null)
+            {
+                output.WriteLine("click: an ad covers the screen");
+                return;
+            }
             Selectable target = UnityEngine.Object.FindObjectsOfType<Selectable>().LastOrDefault(s => s.interactable && Label(s) == name);
             if (target == null)
             {
@@ -156,7 +161,7 @@ namespace Player
         public void Show()
         {
             output.WriteLine("scene: " + SceneManager.GetActiveScene().name + (EngineHost.Interruption != null ? " (an ad is showing)" : string.Empty));
-            output.WriteLine("popups: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<PopupBase>().Select(p => p.GetType().Name)));
+            output.WriteLine("popups: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<PopupBase>().Select(p => p.GetType().Name + (p.GetComponent<CanvasGroup>()?.alpha == 0 ? " (not yet visible)" : string.Empty))));
             output.WriteLine("banner: " + (GoogleMobileAds.Api.BannerView.Shown ? "shown" : "hidden"));
             foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text.Length > 0)) output.WriteLine("text " + t.name + ": " + t.text);
             foreach (var t in UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.text.Length > 0)) output.WriteLine("text " + t.name + ": " + t.text);
