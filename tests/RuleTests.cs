@@ -161,5 +161,14 @@ namespace Tests
             s.Run("click Home", "wait 3");
             Assert.Equal("MainMenuScene", SceneManager.GetActiveScene().name);
         }
+    
+        [Fact]
+        public void AnInterstitialLoadedBeforeTheNetworkWentIsNotShown()
+        {
+            using var s = new Session();
+            s.Run("network off", "click Classic", "wait 0.6");
+            Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+            Assert.DoesNotContain("Ad: showing", s.Log.ToString());
+        }
     }
 }
