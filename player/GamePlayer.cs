@@ -15,8 +15,11 @@ namespace Player
     /// </summary>
     public class GamePlayer
     {
-        /// <summary>The game's own application identifier, as the build settings set it.</summary>
-        public const string ApplicationIdentifier = "com.velrarix.dunkshot";
+        /// <summary>
+        /// The game's own application identifier, as the build settings set it: the one its store
+        /// address names, which AdManager asks for.
+        /// </summary>
+        public static readonly string ApplicationIdentifier = Constant.RATING_URL.Substring(Constant.RATING_URL.IndexOf("id=") + 3);
 
         readonly TextWriter output;
         public GameData Data { get; private set; }
