@@ -69,11 +69,7 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
         /// <summary>Marks an object built by the player as a prefab or asset: outside every scene.</summary>
-        public static T MakePrefab<T>(T go) where T : Object
-        {
-            (go as GameObject ?? ((Component)(Object)go).gameObject).isPrefab = true;
-            return go;
-        }
+        public static void MakePrefab(GameObject go) => go.isPrefab = true;
 
         public static void Touch(TouchPhase phase, Vector2 position) => Input.touches.Add(new Touch { phase = phase, position = position });
 
