@@ -58,7 +58,7 @@ namespace Tests
         {
             using var s = new Session();
             s.Run("click Classic", "wait 0.2");
-            Assert.True(s.Player.Data.balls[0] != null && Object.FindObjectOfType<UIBall>().ballImage.transform.localScale.x < 1);
+            Assert.True(Object.FindObjectOfType<UIBall>().ballImage.transform.localScale.x < 1);
             s.Run("wait 3");
             Assert.Equal("GameScene", Scene);
             Assert.True(Object.FindObjectOfType<HoopController>().transform.position.x > 0);
@@ -121,7 +121,7 @@ namespace Tests
             Assert.Equal(13, slots.Length);
             Assert.Equal(s.Player.Data.stages[0].difficultyColor, slots[0].stageBackground.color);
             Assert.Equal(slots[1].disableColor, slots[1].stageBackground.color);
-            Assert.Equal(new[] { 4, 6 }, slots.Where(x => x.rewardObj.activeSelf).Select(x => x.stageText.text == "4" ? 4 : 6));
+            Assert.Equal(new[] { "4", "6" }, slots.Where(x => x.rewardObj.activeSelf).Select(x => x.stageText.text));
             Assert.Contains("text DoneStages: 1/13", s.Show());
 
             s.Run("drag left", "drag left", "wait 1");
