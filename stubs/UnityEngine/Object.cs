@@ -74,7 +74,7 @@ namespace UnityEngine
             return go;
         }
 
-        internal static bool IsSerialized(FieldInfo f) =>
+        static bool IsSerialized(FieldInfo f) =>
             !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 &&
             (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && IsSerializableType(f.FieldType);
 

@@ -91,9 +91,6 @@ namespace UnityEngine
             contacts.Clear();
         }
 
-        static IEnumerable<T> All<T>() where T : Component =>
-            EngineHost.objects.Where(g => !g.destroyed && !g.IsPrefab && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
-
         internal static bool Live(Collider2D c)
         {
             if (!c || !c.enabled || !c.gameObject.activeInHierarchy || c.gameObject.IsPrefab) return false;
@@ -103,8 +100,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var joints = All<FixedJoint2D>().Where(j => j.enabled && j.connectedBody != null).ToList();
-            foreach (var body in All<Rigidbody2D>().Where(b => b.simulated).ToList())
+            var joints = Object.FindObjectsOfType<FixedJoint2D>().Where(j => j.enabled && j.connectedBody != null).ToList();
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>().Where(b => b.simulated).ToList())
             {
                 var joint = joints.FirstOrDefault(j => j.connectedBody == body);
                 if (joint != null)
@@ -120,7 +117,7 @@ namespace UnityEngine
                 body.force = Vector2.zero;
             }
 
-            var colliders = All<Collider2D>().Where(Live).ToList();
+            var colliders = Object.FindObjectsOfType<Collider2D>().Where(Live).ToList();
             var nowTriggers = new HashSet<(Collider2D, Collider2D)>();
             var nowContacts = new HashSet<(Collider2D, Collider2D)>();
             foreach (var a in colliders.Where(c => c.body != null))
