@@ -34,13 +34,21 @@ public class Exactly117Points : BaseBehaviour, IRewardChecker
 	private void AddListener()
 	{
 		SingletonDontDestroy<GameEventBroadcaster>.Instance.AddScoreListener(OnScore);
+		GameEventBroadcaster.OnGameStartBroadcast += OnGameStart;
 		GameEventBroadcaster.OnGameEndBroadcast += OnGameEnd;
 	}
 
 	private void RemoveListener()
 	{
 		SingletonDontDestroy<GameEventBroadcaster>.Instance.RemoveScoreListener(OnScore);
+		GameEventBroadcaster.OnGameStartBroadcast -= OnGameStart;
 		GameEventBroadcaster.OnGameEndBroadcast -= OnGameEnd;
+	}
+
+	private void OnGameStart()
+	{
+		// Starts at zero on each game, so points from earlier games do not count.
+		score = 0;
 	}
 
 	private void OnGameEnd()

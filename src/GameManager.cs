@@ -238,15 +238,16 @@ public class GameManager : SingletonDontDestroy<GameManager>
                 {
                     var g = SingletonDontDestroy<PopupManager>.instance.ShowEndGameClassic(currentScore, bestScore , Singleton<StarManager>.Instance.currentGameStars);
                     g.SetRetryCallback(retry);
+                    // Pending unlock popups are shown after the end-game popup is opened.
+                    CheckToShowReward();
                 });
             }
             else
             {
                 var popupEndGame = SingletonDontDestroy<PopupManager>.instance.ShowEndGame(userInfo, LevelInfo, type, currentScore, currentStreak);
                 popupEndGame.SetNextCallback(next);
+                CheckToShowReward();
             }
-            // Pending unlock popups are shown after the end-game popup is opened.
-            CheckToShowReward();
         };
 
         System.Action continuesCallback = () => {

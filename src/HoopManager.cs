@@ -81,9 +81,8 @@ public class HoopManager : Singleton<HoopManager>
 
     Bounds GetValidCrazyHoopBounds()
     {
-        // Range(int, int) excludes its upper value, so the last entry of validBoundsList is never
-        // picked. An empty list throws.
-        Bounds bounds = validBoundsList[Random.Range(0, validBoundsList.Length - 1)];
+        // An empty list throws.
+        Bounds bounds = validBoundsList[Random.Range(0, validBoundsList.Length)];
 
         // Bounds are authored for the right side; on the left the x centre is mirrored.
         return new Bounds(new Vector3(_isHoopLeftSide ? -bounds.center.x : bounds.center.x, bounds.center.y), bounds.size);
@@ -92,7 +91,7 @@ public class HoopManager : Singleton<HoopManager>
     Bounds GetValidMovingHoopBounds(bool isUpDownMoving = false, bool isLeftRightMoving = false)
     {
         Bounds bounds = new Bounds();
-        Bounds availableBound = validBoundsList[Random.Range(0, validBoundsList.Length - 1)];
+        Bounds availableBound = validBoundsList[Random.Range(0, validBoundsList.Length)];
         // Width is 1 for left-right motion and 0 otherwise; height is the full height of the
         // chosen bound for up-down motion.
         bounds.size = new Vector3(isLeftRightMoving ? 1 : 0, isUpDownMoving ? availableBound.size.y : 0);

@@ -44,8 +44,7 @@ public class Play100Games : BaseBehaviour, IRewardChecker
 
     private void OnGameEnd()
     {
-        // Only the local count goes up here; the progress shown is read from saved data instead.
-        _currentPlayedGames++;
+        _currentPlayedGames = DataUtil.GetNumberOfPlayedGame();
         if (IsDoneMission())
         {
             SingletonDontDestroy<GameEventBroadcaster>.Instance.OnUnlockItem(gameObject.GetComponent<BallItem>());

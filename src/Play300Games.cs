@@ -44,7 +44,7 @@ public class Play300Games : BaseBehaviour, IRewardChecker
 
     private void OnGameEnd()
     {
-        _currentPlayedGames++;
+        _currentPlayedGames = DataUtil.GetNumberOfPlayedGame();
         if (IsDoneMission())
         {
             SingletonDontDestroy<GameEventBroadcaster>.Instance.OnUnlockItem(gameObject.GetComponent<BallItem>());

@@ -77,7 +77,7 @@ public class PopupEndGame : PopupBase
         DisableAllButtons();
         nextButton.interactable = false;
         // Next callback runs before Hide, so it does not wait for the hide animation.
-        StopCoroutine(StartCountDownCoroutine());
+        StopAllCoroutines();
         if (nextCallback != null) nextCallback.Invoke();
         Hide(null);
     }

@@ -13,7 +13,6 @@ public class Score250Point : BaseBehaviour, IRewardChecker
     public void Init()
     {
         AddListener();
-        // Starts at zero on each init, so points from earlier games do not count.
         score = 0;
     }
 
@@ -35,11 +34,19 @@ public class Score250Point : BaseBehaviour, IRewardChecker
     private void AddListener()
     {
         SingletonDontDestroy<GameEventBroadcaster>.Instance.AddScoreListener(OnScore);
+        GameEventBroadcaster.OnGameStartBroadcast += OnGameStart;
     }
 
     private void RemoveListener()
     {
         SingletonDontDestroy<GameEventBroadcaster>.Instance.RemoveScoreListener(OnScore);
+        GameEventBroadcaster.OnGameStartBroadcast -= OnGameStart;
+    }
+
+    private void OnGameStart()
+    {
+        // Starts at zero on each game, so points from earlier games do not count.
+        score = 0;
     }
 
     private void OnScore(int score, bool isPerfect)

@@ -28,8 +28,10 @@ public class Score5TimesWhenTimeOut : BaseBehaviour, IRewardChecker
     {
         SingletonDontDestroy<GameEventBroadcaster>.Instance.AddScoreListener(OnScore);
         GameEventBroadcaster.OnTimeOutBroadcast += OnTimeOut;
-        // A cancelled time-out ends the window, so only baskets during a time-out count.
+        // A cancelled time-out or a game end ends the window, so only baskets during a time-out
+        // count.
         GameEventBroadcaster.OnTimeOutCancelBroadcast += OnTimeOutCancel;
+        GameEventBroadcaster.OnGameEndBroadcast += OnTimeOutCancel;
     }
 
     private void RemoveListener()
@@ -37,6 +39,7 @@ public class Score5TimesWhenTimeOut : BaseBehaviour, IRewardChecker
         SingletonDontDestroy<GameEventBroadcaster>.Instance.RemoveScoreListener(OnScore);
         GameEventBroadcaster.OnTimeOutBroadcast -= OnTimeOut;
         GameEventBroadcaster.OnTimeOutCancelBroadcast -= OnTimeOutCancel;
+        GameEventBroadcaster.OnGameEndBroadcast -= OnTimeOutCancel;
     }
 
     private void OnTimeOut()

@@ -58,8 +58,8 @@ public class TimeController : Singleton<TimeController> {
 
     float GetTime(bool isDecreaseTime = true) {
         if (_levelInfo.timeType == TimeType.PER_BASKET && isDecreaseTime) {
-            // The compound assignment shrinks the stored maximum itself, so every call compounds.
-            // After n calls it equals limitedTime times the ratio to the power n.
+            // The compound assignment shrinks the stored maximum itself, so after n baskets it
+            // equals limitedTime times the ratio to the power n.
             return _currentMaxTime *= Constant.TIME_DECREASE_RATIO;
         }
         else {
@@ -74,7 +74,7 @@ public class TimeController : Singleton<TimeController> {
             if (isTimeOut) {
                 SingletonDontDestroy<GameEventBroadcaster>.Instance.OnTimeOutCancel();
             }
-            SetTime(GetTime(), GetTime());
+            SetTime(GetTime(), GetTime(false));
         }
     }
 

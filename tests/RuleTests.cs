@@ -75,7 +75,7 @@ namespace Tests
             using var s = new Session(AllStages);
             s.Run("click Classic", "wait 3");
             s.Basket(false);
-            Assert.Equal(10 * 0.97f * 0.97f, TimeController.Instance._currentMaxTime, 4);
+            Assert.Equal(10 * 0.97f, TimeController.Instance._currentMaxTime, 4);
             while (TimeController.Instance.timeImage.fillAmount > 0.03f) s.Run("wait 0.1");
             BallController.Instance.transform.position = new Vector3(0, 4);
             BallController.Instance.rigid2D.velocity = Vector2.zero;
