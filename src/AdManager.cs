@@ -192,9 +192,9 @@ public class AdManager : SingletonDontDestroy<AdManager> {
 	}
 
 	public void ShowAdfull(Action callback = null) {
-		// With no network or no loaded interstitial the callback runs immediately, so the caller
-		// never waits on an ad.
-		if (Application.internetReachability == NetworkReachability.NotReachable || !interstitial.IsLoaded()) {
+		// With no network or no loaded interstitial (none is made on another build) the callback runs
+		// immediately, so the caller never waits on an ad.
+		if (Application.internetReachability == NetworkReachability.NotReachable || interstitial == null || !interstitial.IsLoaded()) {
 			if (callback != null) {
 				callback ();
 			}
@@ -212,15 +212,14 @@ public class AdManager : SingletonDontDestroy<AdManager> {
 	}
 
 	public void RequestRewardVideo(Action callback, Action failedAction) {
-		// If no video is loaded, a new load starts and failedAction runs at once; with a null
-		// failedAction the code falls through and still calls Show.
+		// If no video is loaded, a new load starts and failedAction runs at once; nothing is shown.
 		if (!rewardBasedVideo.IsLoaded ()) {
 			LoadRewardAdmob ();
 
 			if (failedAction != null) {
 				failedAction ();
-				return;
 			}
+			return;
 		}
 		// Cleared before showing so a reward from an earlier video cannot count for this one.
 		IsShowRewardVideoSuccessfully = false;

@@ -24,6 +24,10 @@ public class BallPositionLooper : BaseBehaviour {
     }
 
     void Update () {
+        if (ball == null) {
+            return;
+        }
+
         // Once the ball crosses a spawner line it is moved to the opposite one, so it wraps across
         // the screen.
         if ((ball.transform.position.x >= rightSpawner.position.x) ||

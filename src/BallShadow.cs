@@ -20,7 +20,7 @@ public class BallShadow : MonoBehaviour {
         }
 
         // The shadow is hidden whenever the ball is not active.
-        gameObject.SetActive(ball.gameObject.activeInHierarchy);
+        GetComponent<SpriteRenderer>().enabled = ball.gameObject.activeInHierarchy;
 
         transform.position = new Vector3(ball.transform.position.x ,transform.position.y);
 

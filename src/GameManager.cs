@@ -198,15 +198,14 @@ public class GameManager : SingletonDontDestroy<GameManager>
         // Yes/no popups are closed first so they do not remain above the end-of-game popups.
         SingletonDontDestroy<PopupManager>.instance.DestroyAllPopupOfKind(new List<System.Type> { typeof(PopupYesNo) });
 
-        // The played-game counter and the OnGameEnd broadcast run before the isGameEnd guard, so
-        // they happen on every call, even repeated ones.
+        // Guards against a second end in one round, such as a timeout arriving after a failed
+        // mission; the played-game counter and the OnGameEnd broadcast run once an end.
+        if (isGameEnd) return;
+        isGameEnd = true;
+
         DataUtil.SetNumberOfPlayedGame(_curentGamesPlayed + 1);
 
         GameEventBroadcaster.instance.OnGameEnd();
-        // Guards against a second end in one round, such as a timeout arriving after a failed
-        // mission.
-        if (isGameEnd) return;
-        isGameEnd = true;
 
         Debug.Log("<color=blue> ON GAME END </color>");
 

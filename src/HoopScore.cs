@@ -33,7 +33,7 @@ public class HoopScore : MonoBehaviour
         text.text = type.ToString().ToUpper();
         pointText.text = "+" + score;
 
-        sequence.Append(transform.DOMove(originLoc, APPEAR_DURATION)).SetEase(Ease.OutBack);
+        sequence.Append(transform.DOMove(originLoc, APPEAR_DURATION).SetEase(Ease.OutBack));
         // The popup holds still for SHOW_DURTION before rising, and it destroys itself once the
         // move ends.
         sequence.PrependInterval(SHOW_DURTION);

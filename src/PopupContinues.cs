@@ -13,6 +13,7 @@ public class PopupContinues : PopupBase
     [SerializeField] public Image timerFiller;
     [SerializeField] public Button skipButton;
     private Tweener timerTweener;
+    private Tween skipEnableTween;
     private Action onHideCallback;
     private Action onOkCallback;
 
@@ -40,9 +41,10 @@ public class PopupContinues : PopupBase
                 , 0f
                 , time
                 , f => { timerFiller.transform.localScale = new Vector3(f, 1f); })
-                .OnComplete(() => { Hide(onHideCallback); });
+                .OnComplete(OnTouchSkipButton);
             // Keeps a tap that arrives as the popup appears from skipping at once.
-            DOVirtual.DelayedCall(1.0f, () => { skipButton.interactable = true; });
+            skipEnableTween = DOVirtual.DelayedCall(1.0f, () => { skipButton.interactable = true; });
+            if (didShowCallback != null) didShowCallback();
         }, SingletonDontDestroy<PopupManager>.Instance.GetAnimationsByType(AnimationType));
     }
 
@@ -65,6 +67,8 @@ public class PopupContinues : PopupBase
 
     private void DisableAllButtons()
     {
+        // Skip's pending enable is killed too, so no button comes back during the hide.
+        if (skipEnableTween != null) skipEnableTween.Kill();
         GetComponentsInChildren<Button>().Foreach(b => { b.interactable = false; });
     }
 }

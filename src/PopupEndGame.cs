@@ -57,6 +57,7 @@ public class PopupEndGame : PopupBase
             // Clears any countdown left from an earlier show before a new one starts.
             StopAllCoroutines();
             StartCoroutine(StartCountDownCoroutine());
+            if (didShowCallback != null) didShowCallback();
         }, SingletonDontDestroy<PopupManager>.Instance.GetAnimationsByType(AnimationType));
     }
 

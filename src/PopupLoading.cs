@@ -132,8 +132,8 @@ public class PopupLoading : PopupBase
             // yet showing. Because the && binds tighter, either case is enough.
             if (gameObject.activeSelf && isActivateChanged || (gameObject.activeSelf && !_isShowing))
             {
-                StopCoroutine(SpawnCircleCoroutine());
-                StartCoroutine(SpawnCircleCoroutine());
+                StopCoroutine("SpawnCircleCoroutine");
+                StartCoroutine("SpawnCircleCoroutine");
             }
         }
     }
@@ -184,8 +184,8 @@ public class PopupLoading : PopupBase
             mCanvas.alpha = 1;
             if (Info.isHaveAnimations)
             {
-                StopCoroutine(SpawnCircleCoroutine());
-                StartCoroutine(SpawnCircleCoroutine());
+                StopCoroutine("SpawnCircleCoroutine");
+                StartCoroutine("SpawnCircleCoroutine");
             }
         }
 

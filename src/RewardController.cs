@@ -34,8 +34,9 @@ public class RewardController : SingletonDontDestroy<RewardController>
         if (ballItem)
         {
             // The checker sits on the same object as the ball item, so it is looked up from the
-            // item.
+            // item; a ball with no mission has none.
             var itemFrameController = ballItem.gameObject.GetComponent<IRewardChecker>();
+            if (itemFrameController == null) return;
             itemFrameController.Unactive();
             // The check avoids removing an item that is not in the list.
             if (checkerList.Contains(itemFrameController))

@@ -14,8 +14,8 @@ public class SingletonLazyLoad<T> : BaseBehaviour
 
 	public static T Instance {
 		get {
-			// A scene unload destroys the object, and OnDestroy then sets this flag, so Instance
-			// returns null in later scenes as well.
+			// Set only when the application quits; a scene unload destroys the object, and the
+			// next call creates a new one.
 			if (applicationIsQuitting) {
 				Debug.LogWarning ("[Singleton] Instance '" + typeof(T) +
 				"' already destroyed on application quit." +
@@ -58,7 +58,7 @@ public class SingletonLazyLoad<T> : BaseBehaviour
     {
         Debug.LogFormat("<color=#028F95>[{0}] AwakeEx</color>", GetType().ToString());
     }
-    public void OnDestroy()
+    public void OnApplicationQuit()
 	{
 		// Shared static flag; no code here ever resets it.
 		applicationIsQuitting = true;

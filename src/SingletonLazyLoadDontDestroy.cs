@@ -14,8 +14,7 @@ public class SingletonLazyLoadDontDestroy<T> : BaseBehaviour
 
 	public static T Instance {
 		get {
-			// Once any instance has been destroyed, Instance returns null for good, even after a
-			// scene change.
+			// Once the application quits, Instance returns null for good.
 			if (applicationIsQuitting) {
 				Debug.LogWarning ("[Singleton] Instance '" + typeof(T) +
 				"' already destroyed on application quit." +
@@ -61,9 +60,9 @@ public class SingletonLazyLoadDontDestroy<T> : BaseBehaviour
     {
         Debug.LogFormat("<color=#028F95>[{0}] AwakeEx</color>", GetType().ToString());
     }
-    public void OnDestroy()
+    public void OnApplicationQuit()
 	{
-		// Set when any instance is destroyed, including a duplicate removed in Awake, and it shuts
+		// Set when the application quits, not when a duplicate is removed in Awake, and it shuts
 		// off Instance from then on.
 		applicationIsQuitting = true;
 	}

@@ -71,8 +71,10 @@ public class StarManager : Singleton<StarManager>
     void OnContactWithBall(StarController star)
     {
         star.Disappear();
-        if (stars.Contains(star))
-            stars.Remove(star);
+        // The ball may touch a star again while it disappears; it counts only once.
+        if (!stars.Contains(star))
+            return;
+        stars.Remove(star);
         currentStars++;
         currentGameStars++;
         SingletonDontDestroy<GameManager>.Instance.UpdateStars(currentStars);

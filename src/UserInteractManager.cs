@@ -31,11 +31,11 @@ public class UserInteractManager : SingletonDontDestroy<UserInteractManager> {
 			Vector2 distance = Input.GetTouch (0).position - beginTouchPos;
 			float range = Mathf.Sqrt (distance.x * distance.x + distance.y * distance.y);
 			if (isAbleToDrag && range > distanceToAbleDrag) {
-				// Fires once per touch; the flag clears only when the touch ends.
+				// Fires once per touch; the flag clears when the touch ends or is cancelled.
 				OnUserDrag ((distance.x > 0));
 				isAbleToDrag = false;
 			}
-		} else if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Ended) {
+		} else if (Input.touchCount > 0 && (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled)) {
 			isAbleToDrag = true;
 		}
 	}

@@ -107,6 +107,12 @@ namespace Tests
             Assert.Empty(s.Popups);
             Assert.Equal("GameScene", Scene);
             Assert.False(GameManager.Instance.isGameEnd);
+
+            s.Run("wait 12");
+            PopupContinues offer = Object.FindObjectOfType<PopupContinues>();
+            while (offer.transform.localScale.x == 1) s.Run("wait 0.02");
+            s.Run("click OK", "wait 3");
+            Assert.Equal(new[] { "PopupGameEndClassic" }, s.Popups);
         }
 
         [Fact]
@@ -124,6 +130,14 @@ namespace Tests
             Assert.Equal(new[] { "4", "6" }, slots.Where(x => x.rewardObj.activeSelf).Select(x => x.stageText.text));
             Assert.Contains("text DoneStages: 1/13", s.Show());
 
+            foreach (var (phase, dx) in new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, -300f), (TouchPhase.Canceled, -300f) })
+            {
+                EngineHost.Touch(phase, new Vector2(Screen.width / 2f + dx, Screen.height / 2f));
+                s.Player.Frames(1);
+            }
+            Assert.True(scroll.dotList[1].activeObj.activeSelf);
+            s.Run("drag right", "wait 1");
+            Assert.True(scroll.dotList[0].activeObj.activeSelf);
             s.Run("drag left", "drag left", "wait 1");
             Assert.True(scroll.dotList[1].activeObj.activeSelf);
             Assert.Equal(scroll.stageHolder.position, scroll.itemList[1].transform.position);
@@ -320,6 +334,11 @@ namespace Tests
             Assert.Equal(0, s.Profile.stars);
             s.Run("click OK", "click Home", "wait 3");
             Assert.Equal("MainMenuScene", Scene);
+
+            EngineHost.ApplicationIdentifier = "another.build";
+            s.Player.Boot();
+            s.Run("click Classic", "wait 0.6");
+            Assert.Equal("GameScene", Scene);
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
+        public bool enabled = true;
 
         /// <summary>The sprite's size times the object's scale, centred on its position.</summary>
         public Bounds bounds
