@@ -176,7 +176,7 @@ public class PopupLoading : PopupBase
         //have a delay when loading specific message.
         if (_delayMessageList.Contains(Info.key))
         {
-            yield return new WaitForSeconds(1f);
+            yield return new WaitForSeconds(DELAY_TIME);
         }
 
         if (mCanvas != null)
