@@ -86,7 +86,7 @@ public class BallScrollView : MonoBehaviour
 
     private BallScrollView_Item CreateItem()
     {
-        GameObject itemObj = GameObject.Instantiate(ballItemPrefab) as GameObject;
+        GameObject itemObj = GameObject.Instantiate(ballItemPrefab);
         itemObj.transform.SetParent(content);
 
         return itemObj.GetComponent<BallScrollView_Item>();

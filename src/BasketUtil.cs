@@ -8,8 +8,7 @@ public static class BasketUtil {
     public static string GetScoreText(int score)
     {
         string text = string.Empty;
-        string strText = score.ToString();
-        foreach (char c in strText)
+        foreach (char c in score.ToString())
         {
             text += "<sprite name=\"" + c + "\">";
         }

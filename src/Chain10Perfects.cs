@@ -76,7 +76,7 @@ public class Chain10Perfects : BaseBehaviour, IRewardChecker {
     {
         // Based on the best streak ever, not the current run, and it goes past 1 above 10; for
         // example, a best of 12 gives 1.2.
-        return (float)(DataUtil.GetMaxPerfectStreak() / 10f);
+        return DataUtil.GetMaxPerfectStreak() / 10f;
     }
 
     public int GetCurrentProgress()

@@ -7,7 +7,7 @@ using Vexe.Runtime.Types;
 /// Hoop behaviour driven by the LevelInfo handed in through SetConfiguration; Start and Show both
 /// assume that info and hoopView are already assigned.
 /// </summary>
-public class HoopController : Vexe.Runtime.Types.BaseBehaviour
+public class HoopController : BaseBehaviour
 {
     
     public SpriteRenderer perfectEffect;
@@ -178,7 +178,7 @@ public class HoopController : Vexe.Runtime.Types.BaseBehaviour
     void OnScore(bool isBallGoDown, bool isPerfect)
     {
         _currentScoreGainFromThisHoop++;
-        Log(string.Format($"On score triggered: {(isBallGoDown ? "ball down" : "ball up")} {(isPerfect? " | Perfect" : "| ")}"));
+        Log($"On score triggered: {(isBallGoDown ? "ball down" : "ball up")} {(isPerfect? " | Perfect" : "| ")}");
         if (_onScoreCallback != null)
         {
             _onScoreCallback.Invoke(this, isBallGoDown, isPerfect);
@@ -203,7 +203,6 @@ public class HoopController : Vexe.Runtime.Types.BaseBehaviour
         {
             pos2 = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
         }
-        var pos3 = SceneUtil.RightWorldPoint();
         transform.position = pos2;
         // The motion loop starts only after the entry tween completes, so the entry and the loop
         // never compete.
@@ -217,7 +216,6 @@ public class HoopController : Vexe.Runtime.Types.BaseBehaviour
     public void Hide()
     {
         Vector3 pos = transform.position;
-        Vector3 pos2 = transform.position;
         if (transform.localScale.x < 0)
         {
             pos = new Vector2(SceneUtil.LeftWorldPoint().x - this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
@@ -227,7 +225,6 @@ public class HoopController : Vexe.Runtime.Types.BaseBehaviour
             pos = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
         }
 
-        transform.position = pos2;
         // Kills the running motion loop so its OnComplete cannot queue another move onto an object
         // that is about to be destroyed.
         transform.DOKill();

@@ -63,7 +63,7 @@ public class HoopScrollView : MonoBehaviour
 
     private HoopScrollView_Item CreateItem()
     {
-        GameObject itemObj = GameObject.Instantiate(hoopItemPrefab) as GameObject;
+        GameObject itemObj = GameObject.Instantiate(hoopItemPrefab);
         itemObj.transform.SetParent(content);
         return itemObj.GetComponent<HoopScrollView_Item>();
     }

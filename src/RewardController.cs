@@ -29,8 +29,7 @@ public class RewardController : SingletonDontDestroy<RewardController>
 
     private void OnUnlockReward(object item)
     {
-        BallItem ballItem;
-        ballItem = item as BallItem;
+        BallItem ballItem = item as BallItem;
         if (ballItem)
         {
             // The checker sits on the same object as the ball item, so it is looked up from the

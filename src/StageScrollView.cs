@@ -95,13 +95,13 @@ public class StageScrollView : BaseBehaviour
 
     private StageScrollView_Item CreateItem()
     {
-        GameObject itemObj = GameObject.Instantiate(stageScrollViewItemPrefab, stageHolder) as GameObject;
+        GameObject itemObj = GameObject.Instantiate(stageScrollViewItemPrefab, stageHolder);
         return itemObj.GetComponent<StageScrollView_Item>();
     }
 
     private DotItem CreateDotItem()
     {
-        GameObject itemObj = GameObject.Instantiate(dotItemPrefab, dotsHolder) as GameObject;
+        GameObject itemObj = GameObject.Instantiate(dotItemPrefab, dotsHolder);
         return itemObj.GetComponent<DotItem>();
     }
 

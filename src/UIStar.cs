@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class UIStar : MonoBehaviour {
-    public UIStar() {
-    }
     public Text text;
     public TextMeshProUGUI textMesh;
 
