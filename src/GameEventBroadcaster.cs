@@ -21,7 +21,7 @@ public class GameEventBroadcaster : SingletonDontDestroy<GameEventBroadcaster>
 	public static event Action OnGameEndBroadcast = delegate { };
 	public static event Action OnClearAllStagesBroadcast = delegate { };
 	public static event Action<bool> OnBallContactTheBorderBroadcast = delegate { };
-	public static event Action<int> OnChangeStartNumberBroadcast = delegate { };
+	public static event Action<int> OnChangeStarNumberBroadcast = delegate { };
 	
 	/// <summary>
 	/// Public and cleared only in OnDestroy; a duplicate removed in Awake also clears its own list.
@@ -39,7 +39,7 @@ public class GameEventBroadcaster : SingletonDontDestroy<GameEventBroadcaster>
 	public void OnChangeStars(int finalStars)
 	{
 		Debug.Log("GameEventBroadcaster--> Broadcast OnChangeStars : " + finalStars);
-		OnChangeStartNumberBroadcast(finalStars);
+		OnChangeStarNumberBroadcast(finalStars);
 	}
 
 	 public void OnContactTheSpine()

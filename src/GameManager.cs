@@ -235,8 +235,8 @@ public class GameManager : SingletonDontDestroy<GameManager>
             {
                 CheckToShowAd(() =>
                 {
-                    var g = SingletonDontDestroy<PopupManager>.instance.ShowEndGameClassic(currentScore, bestScore , Singleton<StarManager>.Instance.currentGameStars);
-                    g.SetRetryCallback(retry);
+                    var popupGameEndClassic = SingletonDontDestroy<PopupManager>.instance.ShowEndGameClassic(currentScore, bestScore , Singleton<StarManager>.Instance.currentGameStars);
+                    popupGameEndClassic.SetRetryCallback(retry);
                     // Pending unlock popups are shown after the end-game popup is opened.
                     CheckToShowReward();
                 });

@@ -191,19 +191,19 @@ public class HoopController : BaseBehaviour
         
         // pos is the resting position; the hoop jumps off-screen first and then tweens back to it.
         Vector3 pos = transform.position;
-        Vector3 pos2 = pos;
+        Vector3 outsidePos;
         // A negative x scale means the hoop is mirrored and enters from the left edge; otherwise
         // it enters from the right edge. One sprite width past the edge keeps it fully out of
         // view.
         if (transform.localScale.x < 0)
         {
-            pos2 = new Vector2(SceneUtil.LeftWorldPoint().x - this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
+            outsidePos = new Vector2(SceneUtil.LeftWorldPoint().x - this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
         }
         else
         {
-            pos2 = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
+            outsidePos = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
         }
-        transform.position = pos2;
+        transform.position = outsidePos;
         // The motion loop starts only after the entry tween completes, so the entry and the loop
         // never compete.
         transform.DOMove(pos, Constant.HOOP_APPEAR_DURATION).SetEase(Ease.OutBack).OnComplete(delegate
@@ -215,20 +215,20 @@ public class HoopController : BaseBehaviour
     [Show]
     public void Hide()
     {
-        Vector3 pos = transform.position;
+        Vector3 outsidePos = transform.position;
         if (transform.localScale.x < 0)
         {
-            pos = new Vector2(SceneUtil.LeftWorldPoint().x - this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
+            outsidePos = new Vector2(SceneUtil.LeftWorldPoint().x - this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, outsidePos.y);
         }
         else
         {
-            pos = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, pos.y);
+            outsidePos = new Vector2(SceneUtil.RightWorldPoint().x + this.gameObject.GetComponent<SpriteRenderer>().bounds.size.x, outsidePos.y);
         }
 
         // Kills the running motion loop so its OnComplete cannot queue another move onto an object
         // that is about to be destroyed.
         transform.DOKill();
-        transform.DOMove(pos, Constant.HOOP_APPEAR_DURATION).SetEase(Ease.InBack).OnComplete(delegate
+        transform.DOMove(outsidePos, Constant.HOOP_APPEAR_DURATION).SetEase(Ease.InBack).OnComplete(delegate
         {
             perfectEffect.DOKill();
             // The hoop is destroyed after leaving the screen, so callers must not keep a reference

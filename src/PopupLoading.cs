@@ -95,9 +95,9 @@ public class PopupLoading : PopupBase
     /// </summary>
     private IEnumerator SpawnCircleCoroutine()
     {
-        foreach (var tmp in circleObjs)
+        foreach (var circle in circleObjs)
         {
-            tmp.SetActive(false);
+            circle.SetActive(false);
         }
         // Circles wait for full opacity, so a delayed message shows no circles during its delay.
         yield return new WaitUntil(() =>

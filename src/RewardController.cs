@@ -34,13 +34,13 @@ public class RewardController : SingletonDontDestroy<RewardController>
         {
             // The checker sits on the same object as the ball item, so it is looked up from the
             // item; a ball with no mission has none.
-            var itemFrameController = ballItem.gameObject.GetComponent<IRewardChecker>();
-            if (itemFrameController == null) return;
-            itemFrameController.Unactive();
+            var rewardChecker = ballItem.gameObject.GetComponent<IRewardChecker>();
+            if (rewardChecker == null) return;
+            rewardChecker.Unactive();
             // The check avoids removing an item that is not in the list.
-            if (checkerList.Contains(itemFrameController))
+            if (checkerList.Contains(rewardChecker))
             {
-                checkerList.Remove(itemFrameController);
+                checkerList.Remove(rewardChecker);
             }
         }
     }
@@ -52,11 +52,11 @@ public class RewardController : SingletonDontDestroy<RewardController>
             // Balls already unlocked get no checker, so they are never unlocked twice.
             if (!SingletonDontDestroy<GameManager>.Instance.IsUnlockThisBall(b))
             {
-                var ballComponent = b.GetComponent<IRewardChecker>();
-                if (ballComponent != null)
+                var rewardChecker = b.GetComponent<IRewardChecker>();
+                if (rewardChecker != null)
                 {
-                    ballComponent.Init();
-                    checkerList.Add(ballComponent);
+                    rewardChecker.Init();
+                    checkerList.Add(rewardChecker);
                 }
             }
         });

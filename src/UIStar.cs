@@ -23,11 +23,11 @@ public class UIStar : MonoBehaviour {
     void OnEnable() {
         // The event is static, so the handler must be removed in OnDisable or it keeps firing on a
         // disabled star.
-        GameEventBroadcaster.OnChangeStartNumberBroadcast += OnUpdateStar;
+        GameEventBroadcaster.OnChangeStarNumberBroadcast += OnUpdateStar;
     }
 
     void OnDisable() {
-        GameEventBroadcaster.OnChangeStartNumberBroadcast -= OnUpdateStar;
+        GameEventBroadcaster.OnChangeStarNumberBroadcast -= OnUpdateStar;
     }
 
     void OnUpdateStar(int number) {
